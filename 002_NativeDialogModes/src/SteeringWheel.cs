@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// On-screen steering wheel; the drag angle becomes finalangle and is exposed as the static x.
 /// </summary>
-public class SteeringControl : MonoBehaviour {
+public class SteeringWheel : MonoBehaviour {
 
 
 	public Texture2D[] AllSteeringWheels;
@@ -26,6 +26,14 @@ public class SteeringControl : MonoBehaviour {
 
 	public static float x = 0;
 	public static float PlayerCarHandling;
+
+	/// <summary>
+	/// The steering input that PLayerCarControl reads: x, as the last OnGUI set it.
+	/// </summary>
+	public static float GetAngle()
+	{
+		return x;
+	}
 	
 	float guiRatio;
 	float sWidth;

@@ -1,0 +1,17 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts from a fresh engine stand-in with the game's scene list installed.</summary>
+public abstract class Engine
+{
+	protected Engine()
+	{
+		EngineHost.Reset();
+		Scenes.Install();
+	}
+
+	protected static Touch Finger(int id, float x, float y, TouchPhase phase) =>
+		new Touch { fingerId = id, position = new Vector2(x, y), phase = phase };
+}
