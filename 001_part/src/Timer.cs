@@ -20,6 +20,8 @@ public class Timer : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
+		Clock();
+
 		if (UnityEngine.Application.loadedLevel < 18) {
 			if (minutes >= 2) {
 				timeup = true;
