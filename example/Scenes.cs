@@ -146,6 +146,7 @@ public static class Scenes
 		var bar = Add<DamageBar>("DamageBar");
 		Wire(bar);
 		bar.InGameEnergyRecoveryPrompt.SetActive(false);
+		bar.GemesPrompt.SetActive(false);
 		With<tk2dTextMesh>(bar.HealthPercentText, bar.DamageRepairPriceText);
 		With<tk2dSprite>(bar.IncreaseHealthButton);
 		With<tk2dButton>(bar.IncreaseHealthButton);

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Tracks level time and clears the tk2dTextMesh on Timer once the level is cleared or failed.
+/// Shows the level time as m:s in the tk2dTextMesh on Timer while the level runs, and clears it once
+/// the level is cleared or failed.
 /// </summary>
 public class TimerScript : MonoBehaviour {
 
@@ -24,6 +25,7 @@ public class TimerScript : MonoBehaviour {
 		if(GameControlManager.isLevelCleared == false && GameControlManager.isLevelFailed == false)
 		{
 			timeLeft = startTime + Time.time;
+			Timer.GetComponent<tk2dTextMesh>().text = FormatTime(timeLeft);
 		}
 		else
 		{
