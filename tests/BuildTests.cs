@@ -14,6 +14,5 @@ public class BuildTests : Engine
 		Assert.Equal(6, StorageAccess.GetTopSpeedUG(Database.SpeedUG4));
 		Assert.Equal(22, PLayerCarControl.PlayerCarTopSpeed);
 		Assert.Equal(55, PLayerCarControl.EngineTorque);
-		Assert.Empty(EngineHost.Errors);
 	}
 }

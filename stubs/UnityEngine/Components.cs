@@ -53,7 +53,6 @@ namespace UnityEngine
 			Vector3 origin = transform.TransformPoint(center);
 			if (!Physics.Cast(origin, -transform.up, out RaycastHit ground, suspensionDistance + radius, ~0, true)) return false;
 			hit.point = ground.point;
-			hit.collider = ground.collider;
 			hit.sidewaysSlip = sidewaysSlip;
 			return true;
 		}
@@ -62,7 +61,6 @@ namespace UnityEngine
 	public struct WheelHit
 	{
 		public Vector3 point;
-		public Collider collider;
 		public float sidewaysSlip;
 	}
 
@@ -137,7 +135,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get; }
 		public Transform transform => gameObject.transform;
-		public Collider collider => gameObject.GetComponent<Collider>();
 		public ContactPoint[] contacts { get; }
 	}
 

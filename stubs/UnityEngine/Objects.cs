@@ -49,8 +49,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name) : this(name, true) { }
 
 		internal GameObject(string name, bool joinScene)
@@ -132,8 +130,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => owner.GetComponent<T>();
 		public Component GetComponent(Type type) => owner.GetComponent(type);
-		public Component GetComponent(string type) => owner.GetComponent(type);
-		public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
 
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public AudioSource audio => GetComponent<AudioSource>();
@@ -202,9 +198,6 @@ namespace UnityEngine
 			value.children.Add(this);
 		}
 
-		public int childCount => children.Count;
-		public Transform GetChild(int index) => children[index];
-
 		public Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
 
 		public Vector3 position
@@ -223,7 +216,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 up => rotation * Vector3.up;
 		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 right => rotation * Vector3.right;
 
 		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 		public Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(lossyScale, point);
@@ -260,8 +252,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-
-		public Transform Find(string path) => FindChild(path);
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
