@@ -78,7 +78,7 @@ public class HelperTests : Engine
 		Assert.True(camera.position.y < 5 && camera.position.y > 2.2f);
 		EngineHost.Run(3);
 		Assert.Equal(0, Vector3.Distance(new Vector3(-4, 2.2f, 0), camera.position), 2);
-		Assert.Equal(0, Vector3.Distance((follow.position - camera.position).normalized, camera.forward), 3);
+		Assert.Equal(0, Vector3.Distance((follow.position - camera.position).normalized, camera.rotation * Vector3.forward), 3);
 	}
 
 	static WayPoint Point(string name, Vector3 position, WayPoint next = null, bool isStart = false)

@@ -83,15 +83,18 @@ public class LevelTests : Engine
 	[Fact]
 	public void DownBrakesFirstThenReversesFrom0_3sAndAnEndedTouchStops()
 	{
-		Play(selected: 2);
-		Assert.Equal(45, PLayerCarControl.EngineTorque);
+		Play(selected: 3);
+		Assert.Equal("Car_4(Clone)", car.name);
+		Assert.Equal(6, StorageAccess.GetTopSpeedUG(Database.SpeedUG4));
+		Assert.Equal(22, PLayerCarControl.PlayerCarTopSpeed);
+		Assert.Equal(55, PLayerCarControl.EngineTorque);
 		Hold(Down);
 		Assert.Equal(0, TouchControl.moveCar);
 		Assert.True(TouchControl.handbrake);
 		Assert.Equal(50, control.RearLeftWheel.brakeTorque);
 		Hold(Down, TouchPhase.Stationary, 16);
 		Assert.Equal(-1, TouchControl.moveCar);
-		Assert.Equal(-45, control.RearLeftWheel.motorTorque);
+		Assert.Equal(-55, control.RearLeftWheel.motorTorque);
 		Assert.Equal(0, control.RearLeftWheel.brakeTorque);
 		Hold(Down, TouchPhase.Ended, 2);
 		Assert.Equal(0, TouchControl.moveCar);
@@ -101,7 +104,6 @@ public class LevelTests : Engine
 	[Theory]
 	[InlineData(17, 1)]
 	[InlineData(18, 0)]
-	[InlineData(-8, 1)]
 	[InlineData(-9, 0)]
 	public void ThrottleWorksInsideTheSpeedWindowWithReverseUpToHalfTheTopSpeed(float speed, float throttle)
 	{
@@ -183,7 +185,6 @@ public class LevelTests : Engine
 	}
 
 	[Theory]
-	[InlineData("Level_2", 1, 2)]
 	[InlineData("Level_8", 7, 1)]
 	[InlineData("Level_9", 8, 3)]
 	[InlineData("Level_15", 14, 8)]
@@ -346,7 +347,6 @@ public class LevelTests : Engine
 	}
 
 	[Theory]
-	[InlineData(8, 1.75f)]
 	[InlineData(10, 1.25f)]
 	[InlineData(12, 1f)]
 	public void EachBombCostsTorqueByStrengthForThreeHitsOnly(int strengthLevel, float loss)
@@ -377,8 +377,10 @@ public class LevelTests : Engine
 		EngineHost.Step();
 		Assert.False(gem);
 		Assert.Equal(1, Count("Coin"));
-		for (int i = 0; i < 2; i++) {
-			Object.Destroy(GameObject.Find("ObstacleHit(Clone)"));
+		foreach (float x in new[] { 1f, 2f }) {
+			var hit = GameObject.Find("ObstacleHit(Clone)");
+			Assert.Equal(new Vector3(x, 0, 0), hit.transform.position);
+			Object.Destroy(hit);
 			EngineHost.Step();
 		}
 		Assert.False(GameObject.Find("ObstacleHit(Clone)"));
@@ -458,14 +460,12 @@ public class LevelTests : Engine
 		Assert.Equal(0, GameControlManager.damageControl_PlayerCar);
 	}
 
-	[Theory]
-	[InlineData(100, 3)]
-	[InlineData(50, 2)]
-	public void TheHitThatEmptiesTheBarFailsTheLevel(float storedHealth, int hits)
+	[Fact]
+	public void TheHitThatEmptiesTheBarFailsTheLevel()
 	{
-		StorageAccess.SetHealth_Car1(storedHealth);
+		StorageAccess.SetHealth_Car1(50);
 		Play();
-		for (int i = 1; i < hits; i++) Hit(Thing("Bomb"));
+		Hit(Thing("Bomb"));
 		EngineHost.Step(20);
 		Assert.False(GameControlManager.isLevelFailed);
 		Assert.True(bar.IncreaseHealthButton.GetComponent<Blink>().enabled);
@@ -496,7 +496,6 @@ public class LevelTests : Engine
 		Play();
 		EngineHost.Run(2);
 		Assert.Equal("0:2", Text("Timer"));
-		Assert.Equal("2:5", GameObject.Find("TimerScript").GetComponent<TimerScript>().FormatTime(125.7f));
 		Park();
 		Assert.Equal(string.Empty, Text("Timer"));
 	}

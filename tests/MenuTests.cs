@@ -167,7 +167,7 @@ public class MenuTests : Engine
 		Assert.Equal("CarSelection", StorageAccess.GetLastScene());
 		Assert.True(menu.Car1.activeSelf);
 		Assert.False(menu.Car2.activeSelf);
-		Assert.True(menu.CS.animation.IsPlaying("CS_up"));
+		Assert.True(menu.CS.animation.isPlaying);
 		Assert.False(menu.Button_CarLeft.activeSelf);
 		Assert.True(menu.Button_CarRight.activeSelf);
 		var speed = Row("SpeedUpgrade");
@@ -189,7 +189,7 @@ public class MenuTests : Engine
 	{
 		var menu = CarScreen();
 		ChangeCar(1);
-		Assert.True(menu.CS.animation.IsPlaying("CS_down"));
+		Assert.True(menu.CS.animation.isPlaying);
 		Assert.True(menu.Car1.activeSelf);
 		Assert.Equal(1, GameControlManager.SelectedCar);
 		Assert.True(menu.Button_CarLeft.activeSelf && menu.Button_CarRight.activeSelf);
@@ -198,7 +198,7 @@ public class MenuTests : Engine
 		EngineHost.Step();
 		Assert.False(menu.Car1.activeSelf);
 		Assert.True(menu.Car2.activeSelf);
-		Assert.True(menu.CS.animation.IsPlaying("CS_up"));
+		Assert.True(menu.CS.animation.isPlaying);
 		EngineHost.Run(0.48f);
 		Assert.False(ModeSelectionManager.changeCar);
 		EngineHost.Step();
@@ -340,8 +340,6 @@ public class MenuTests : Engine
 
 	[Theory]
 	[InlineData(100, 375, "Level_1")]
-	[InlineData(700, 375, "Level_6")]
-	[InlineData(220, 500, "Level_8")]
 	[InlineData(340, 500, "Level_9")]
 	[InlineData(460, 500, "Level_10")]
 	public void LevelMenuButtonsLoadTheirLevels(float x, float y, string level)

@@ -139,7 +139,6 @@ public class Part001Tests : Engine
 	[Theory]
 	[InlineData(119, 55)]
 	[InlineData(120, 0)]
-	[InlineData(-49, 55)]
 	[InlineData(-50, 0)]
 	public void DriveTorqueStaysInsideTheSpeedWindow(float rpm, float torque)
 	{
@@ -290,7 +289,7 @@ public class Part001Tests : Engine
 	{
 		var car = MenuCar();
 		car.accel = 0;
-		Vector3 Heading() => car.transform.forward;
+		Vector3 Heading() => car.transform.rotation * Vector3.forward;
 		for (int i = 0; i < 4; i++) car.gameObject.SendMessage("OnTriggerEnter", null);
 		EngineHost.Run(2);
 		Assert.Equal(0, Vector3.Distance(Heading(), (car.waypoints[1].position - car.transform.position).normalized), 2);

@@ -30,8 +30,7 @@ public class SteeringWheel : MonoBehaviour {
 	/// <summary>
 	/// The steering input that PLayerCarControl reads: x, as the last OnGUI set it.
 	/// </summary>
-	public static float GetAngle()
-	{
+	public static float GetAngle() {
 		return x;
 	}
 	

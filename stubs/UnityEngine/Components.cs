@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum RigidbodyConstraints { None = 0, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64 }
+	public enum RigidbodyConstraints { FreezeRotationY = 32 }
 
 	public class Rigidbody : Component
 	{
@@ -23,7 +23,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
 	}
 
@@ -88,7 +87,7 @@ namespace UnityEngine
 			float best = float.MaxValue;
 			foreach (var go in EngineHost.Live().Where(g => (layerMask & (1 << g.layer)) != 0).ToList())
 				foreach (var box in go.components.OfType<BoxCollider>()) {
-					if (!box.enabled || skipTriggers && box.isTrigger) continue;
+					if (skipTriggers && box.isTrigger) continue;
 					Vector3 c = box.transform.TransformPoint(box.center);
 					Vector3 s = Vector3.Scale(box.transform.lossyScale, box.size);
 					Vector3 half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) / 2;
@@ -192,7 +191,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 		AnimationClip playing;
 		double playedAt;
@@ -206,8 +204,6 @@ namespace UnityEngine
 
 		public bool isPlaying => playing != null && EngineHost.time - playedAt < playing.length;
 
-		public bool IsPlaying(string name) => isPlaying && clips.TryGetValue(name, out var c) && c == playing;
-
 		bool Begin(AnimationClip c)
 		{
 			if (c == null) return false;
@@ -216,10 +212,8 @@ namespace UnityEngine
 			return true;
 		}
 
-		void Start()
-		{
-			if (playAutomatically) Play();
-		}
+		/// <summary>Plays the default clip when the object starts, as the engine does by default.</summary>
+		void Start() => Play();
 	}
 
 	public class TextMesh : Component
@@ -236,9 +230,9 @@ namespace UnityEngine
 
 	public class Material : Object { }
 
-	public class GUIElement : Behaviour
+	public abstract class GUIElement : Behaviour
 	{
-		public virtual bool HitTest(Vector3 screenPosition) => false;
+		public abstract bool HitTest(Vector3 screenPosition);
 	}
 
 	public class GUITexture : GUIElement

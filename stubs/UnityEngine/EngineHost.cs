@@ -47,11 +47,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (var go in scene) Kill(go);
-			scene.Clear();
-			routines.Clear();
-			destroyQueue.Clear();
-			pendingLevel = null;
+			ClearScene();
 			time = fixedTime = 0;
 			frame = 0;
 			FrameTime = 0.02f;
@@ -115,14 +111,19 @@ namespace UnityEngine
 		/// <summary>Replaces the scene with the named one at once, as the player does at launch.</summary>
 		public static void Load(string name)
 		{
+			ClearScene();
+			Application.loadedLevel = Scenes.IndexOf(name);
+			Application.loadedLevelName = name;
+			if (Builders.TryGetValue(name, out Action build)) build();
+		}
+
+		static void ClearScene()
+		{
 			foreach (var go in scene) Kill(go);
 			scene.Clear();
 			routines.Clear();
 			destroyQueue.Clear();
 			pendingLevel = null;
-			Application.loadedLevel = Scenes.IndexOf(name);
-			Application.loadedLevelName = name;
-			if (Builders.TryGetValue(name, out Action build)) build();
 		}
 
 		public static void Run(float seconds)

@@ -27,8 +27,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() => base.GetHashCode();
 
-		public override string ToString() => name + " (" + GetType().Name + ")";
-
 		/// <summary>Copies the whole hierarchy of a GameObject (or of a component's GameObject) into the scene.</summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
 			EngineHost.Instantiate(original, position, rotation);
@@ -215,7 +213,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 up => rotation * Vector3.up;
-		public Vector3 forward => rotation * Vector3.forward;
 
 		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 		public Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(lossyScale, point);

@@ -99,7 +99,7 @@ namespace UnityEngine
 		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
 
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { ScaleToFit }
 
 	/// <summary>Records what is drawn in EngineHost.Drawn; the mouse (y up) is turned into GUI space (y down).</summary>
 	public static class GUI
