@@ -109,15 +109,16 @@ public class HelperTests : Engine
 	}
 
 	[Theory]
-	[InlineData(true, 0.8f, 1 - 0.8f + 0.01f)]
-	[InlineData(true, 1.2f, 1)]
-	[InlineData(false, 0.8f, 1)]
-	public void DrawnWaypointDropsOntoAColliderWithinToleranceBelowIt(bool grounded, float gap, float y)
+	[InlineData(true, 0.8f, 0, 1 - 0.8f + 0.01f)]
+	[InlineData(true, 1.2f, 0, 1)]
+	[InlineData(false, 0.8f, 0, 1)]
+	[InlineData(true, 0.5f, 2, 1)]
+	public void DrawnWaypointDropsOntoAColliderWithinToleranceBelowItOutsideLayer2(bool grounded, float gap, int layer, float y)
 	{
 		var point = Scenes.Add<DrawWayPoint>("WayPoint");
 		point.isGrounded = grounded;
 		point.transform.position = new Vector3(0, 1, 0);
-		Box("Ground", new Vector3(0, 1 - gap - 0.5f, 0), new Vector3(10, 1, 10));
+		Box("Ground", new Vector3(0, 1 - gap - 0.5f, 0), new Vector3(10, 1, 10), layer);
 		point.gameObject.SendMessage("OnDrawGizmos");
 		Assert.Equal(y, point.transform.position.y, 4);
 	}
@@ -171,13 +172,14 @@ public class HelperTests : Engine
 	}
 
 	[Theory]
-	[InlineData(10, 1.1f)]
-	[InlineData(2, 1.2f)]
-	public void PopPulsesTheScaleBetween1And1_2(float devider, float scale)
+	[InlineData(51, 1.02539f)]
+	[InlineData(1, 1.2f)]
+	public void PopPulsesTheScaleBetween1And1_2ByTheFixedStepsTime(int frames, float scale)
 	{
+		EngineHost.FrameTime = 0.03f;
 		var pulse = Scenes.Add<pop>("Gem");
-		pulse.devider = devider;
-		EngineHost.Step();
+		pulse.devider = 2;
+		EngineHost.Step(frames);
 		Assert.Equal(scale, pulse.transform.localScale.x, 3);
 		Assert.Equal(1, pulse.transform.localScale.z);
 	}

@@ -101,6 +101,19 @@ public class LevelTests : Engine
 		Assert.Equal(0, control.RearLeftWheel.motorTorque);
 	}
 
+	[Fact]
+	public void InTheEditorTheKeyboardAxesDriveAndSteerAndTheHandbrakeStaysOnTouch()
+	{
+		Application.platform = RuntimePlatform.WindowsEditor;
+		Play();
+		EngineHost.SetAxis("Vertical", -1);
+		EngineHost.SetAxis("Horizontal", 0.5f);
+		Hold(Down);
+		Assert.Equal(-35, control.RearLeftWheel.motorTorque);
+		Assert.Equal(7.5f, control.FrontLeftWheel.steerAngle);
+		Assert.Equal(50, control.RearLeftWheel.brakeTorque);
+	}
+
 	[Theory]
 	[InlineData(17, 1)]
 	[InlineData(18, 0)]
@@ -491,9 +504,12 @@ public class LevelTests : Engine
 	}
 
 	[Fact]
-	public void LevelTimeShowsAsMinutesAndSecondsUntilTheLevelIsCleared()
+	public void LevelTimeStartsAtTheLevelsLoadAndShowsAsMinutesAndSecondsUntilTheLevelIsCleared()
 	{
+		EngineHost.Load("MainMenu");
+		EngineHost.Run(9.76f);
 		Play();
+		Assert.Equal("0:0", Text("Timer"));
 		EngineHost.Run(2);
 		Assert.Equal("0:2", Text("Timer"));
 		Park();

@@ -313,7 +313,10 @@ public class MenuTests : Engine
 		for (; !Fade.fadeout; frames++) EngineHost.Step();
 		Assert.Equal(2, frames * EngineHost.FrameTime, 1);
 		Assert.Equal(0.02f / 1.5f, fade.alpha, 4);
-		EngineHost.Run(0.72f);
+		for (int i = 0; i < 36; i++) {
+			EngineHost.Step();
+			fade.gameObject.SendMessage("OnGUI");
+		}
 		Assert.Equal(37 * 0.02f / 1.5f, fade.alpha, 4);
 		Assert.Contains("Texture  alpha " + fade.alpha.ToString("0.00"), EngineHost.Drawn);
 		EngineHost.Run(0.76f);

@@ -16,7 +16,8 @@ public class TimerScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-	
+		// The level's time counts from here, not from the game's launch.
+		startTime = -Time.time;
 	}
 	
 	// Update is called once per frame

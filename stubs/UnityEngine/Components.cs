@@ -73,8 +73,9 @@ namespace UnityEngine
 
 	public static class Physics
 	{
+		/// <summary>Without a mask, every layer but 2 ("Ignore Raycast"), as the engine's default.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) =>
-			Cast(origin, direction, out hitInfo, maxDistance, ~0, false);
+			Cast(origin, direction, out hitInfo, maxDistance, ~(1 << 2), false);
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) =>
 			Cast(origin, direction, out hitInfo, maxDistance, layerMask, false);

@@ -28,8 +28,8 @@ namespace UnityEngine
 		static readonly List<Routine> routines = new List<Routine>();
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		internal static string pendingLevel;
-		internal static double time;
-		static double fixedTime;
+		internal static double time, fixedTime;
+		internal static bool inFixedUpdate;
 		static int frame;
 
 		/// <summary>Unscaled seconds per frame.</summary>
@@ -95,6 +95,9 @@ namespace UnityEngine
 			Input.mouseHeld = held;
 		}
 
+		/// <summary>The value Input.GetAxis reports for the named axis from now on, as a keyboard would give it.</summary>
+		public static void SetAxis(string name, float value) => Input.axes[name] = value;
+
 		public static void SetButton(string name, bool down)
 		{
 			if (down) Input.buttons.Add(name);
@@ -150,11 +153,13 @@ namespace UnityEngine
 					Call(b, "Start");
 				}
 			}
+			inFixedUpdate = true;
 			while (fixedTime + FixedStep <= time + 1e-5) {
 				fixedTime += FixedStep;
 				Time.deltaTime = FixedStep;
 				Message("FixedUpdate");
 			}
+			inFixedUpdate = false;
 			Time.deltaTime = dt;
 			Message("Update");
 			foreach (var r in routines.ToList()) {

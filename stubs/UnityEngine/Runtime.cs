@@ -10,7 +10,8 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float time => (float)EngineHost.time;
+		/// <summary>The fixed step's time inside FixedUpdate, else the frame's.</summary>
+		public static float time => (float)(EngineHost.inFixedUpdate ? EngineHost.fixedTime : EngineHost.time);
 		public static float timeScale { get; set; } = 1;
 	}
 
