@@ -41,10 +41,27 @@ var newBomb = GameObject.Find("Bomb(Clone)");
 var newCar = GameObject.Find("CarWaypoint(Clone)");
 Console.WriteLine($"MainMenu: old car destroyed: {!car}; 3 s later {newBomb.name} at {newBomb.transform.position} scale {newBomb.transform.localScale.x}, {newCar.name} at {newCar.transform.position}");
 
-// The level menu's "Level 1" button (GUI rect 100,375 100x50; the mouse has y up).
+// The car screen, as its button opens it; an arrow tap to car 3 (index 2) sets the arrow flags.
+ModeSelectionManager.ModeSelectionActive = false;
+ModeSelectionManager.CarSelectionActive = true;
+EngineHost.Step();
+ModeSelectionManager.CarSelectionScreenValue = 2;
+ModeSelectionManager.SwipeCar = true;
+ModeSelectionManager.changeCar = false;
+ModeSelectionManager.is_car_left_right_clicked = true;
+EngineHost.Run(1.2f);
+var menu = GameObject.Find("ModeSelectionManager").GetComponent<ModeSelectionManager>();
+Console.WriteLine($"MainMenu: car screen, arrow to car 3: Car3 shown {menu.Car3.activeSelf}, SelectedCar {GameControlManager.SelectedCar}");
+
+// The level menu scene: its car slider (GUI rect 120,305 100x30, 0 to 4) is moved to that car, then
+// its "Level 1" button (GUI rect 100,375 100x50) is clicked; the mouse has y up.
+EngineHost.Load("CarPhysics");
+EngineHost.SetMouse(170, Screen.height - 320, false, true);
+EngineHost.Step();
+Console.WriteLine($"CarPhysics: car slider moved, SelectedCar {GameControlManager.SelectedCar}");
 EngineHost.SetMouse(150, Screen.height - 400, true);
 EngineHost.Step();
-Console.WriteLine($"MainMenu: clicked \"Level 1\", loaded \"{Application.loadedLevelName}\"");
+Console.WriteLine($"CarPhysics: clicked \"Level 1\", loaded \"{Application.loadedLevelName}\"");
 
 // Level_1: the selected car spawns at LevelManager's pose for LevelCount 0.
 EngineHost.Step(2);

@@ -12,10 +12,11 @@ public static class Scenes
 	/// <summary>Gives the engine stand-in the scene list (build order) and a builder per scene name.</summary>
 	public static void Install()
 	{
-		EngineHost.Scenes.AddRange(new[] { "Splash", "MainMenu" }.Concat(Enumerable.Range(1, 20).Select(i => "Level_" + i)));
+		EngineHost.Scenes.AddRange(new[] { "Splash", "MainMenu" }.Concat(Enumerable.Range(1, 20).Select(i => "Level_" + i)).Append("CarPhysics"));
 		EngineHost.Builders["Splash"] = Splash;
 		EngineHost.Builders["MainMenu"] = MainMenu;
 		for (int i = 1; i <= 20; i++) EngineHost.Builders["Level_" + i] = Level;
+		EngineHost.Builders["CarPhysics"] = () => Add<CarPhysics>("LevelMenu");
 	}
 
 	public static GameObject Obj(string name, GameObject parent = null, string tag = "Untagged")
@@ -57,7 +58,6 @@ public static class Scenes
 	{
 		ModeMenu();
 		AiCarDemo();
-		Add<CarPhysics>("LevelMenu");
 	}
 
 	/// <summary>The mode and car selection menu; its Awake writes the first-launch defaults.</summary>

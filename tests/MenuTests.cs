@@ -135,10 +135,11 @@ public class MenuTests : Engine
 		Assert.Equal("CarSelection", StorageAccess.GetLastScene());
 	}
 
-	/// <summary>Opens the menu on the car selection screen, as its button would.</summary>
-	static ModeSelectionManager CarScreen()
+	/// <summary>Opens the menu (alone, or in the named scene) on the car selection screen, as its button would.</summary>
+	static ModeSelectionManager CarScreen(string scene = null)
 	{
-		var menu = Scenes.ModeMenu();
+		if (scene != null) EngineHost.Load(scene);
+		var menu = scene == null ? Scenes.ModeMenu() : GameObject.Find("ModeSelectionManager").GetComponent<ModeSelectionManager>();
 		EngineHost.Step();
 		ModeSelectionManager.ModeSelectionActive = false;
 		ModeSelectionManager.CarSelectionActive = true;
@@ -204,6 +205,16 @@ public class MenuTests : Engine
 		EngineHost.Step();
 		Assert.True(ModeSelectionManager.changeCar);
 		Assert.Equal("8", Text(menu.HandlingGemsUG));
+	}
+
+	[Fact]
+	public void InTheMainMenuSceneTheSelectedCarFollowsTheCarShown()
+	{
+		var menu = CarScreen("MainMenu");
+		ChangeCar(3);
+		EngineHost.Run(1);
+		Assert.True(menu.Car4.activeSelf);
+		Assert.Equal(3, GameControlManager.SelectedCar);
 	}
 
 	[Fact]
@@ -329,7 +340,7 @@ public class MenuTests : Engine
 	[Fact]
 	public void LevelMenuSlidersSnapToWholeStepsAndSetTheSelectedCar()
 	{
-		Scenes.Add<CarPhysics>("LevelMenu");
+		EngineHost.Load("CarPhysics");
 		EngineHost.SetMouse(260, Screen.height - 110, false, true);
 		EngineHost.Step();
 		Assert.Contains("Label 2", EngineHost.Drawn);
@@ -348,8 +359,8 @@ public class MenuTests : Engine
 	public void LevelMenuButtonsLoadTheirLevels(float x, float y, string level)
 	{
 		EngineHost.SetScreen(1280, 720);
+		EngineHost.Load("CarPhysics");
 		EngineHost.Builders.Clear();
-		Scenes.Add<CarPhysics>("LevelMenu");
 		EngineHost.SetMouse(x + 50, Screen.height - y - 25, true);
 		EngineHost.Step();
 		Assert.Equal(level, Application.loadedLevelName);
