@@ -38,7 +38,7 @@ public class MenuTests : Engine
 		Assert.Equal("true", StorageAccess.GetMode_Expert());
 		Assert.Equal("CarSelection", StorageAccess.GetLastScene());
 		EngineHost.Step();
-		Assert.Equal(50, StorageAccess.GetGem());
+		Assert.Equal(57, StorageAccess.GetGem());
 		Assert.Equal(2, StorageAccess.get_playing_game());
 		StorageAccess.SetGem(10);
 		EngineHost.Step();

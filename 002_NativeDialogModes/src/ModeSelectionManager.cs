@@ -245,12 +245,12 @@ public class ModeSelectionManager : MonoBehaviour {
 
     void Update()
     {
-        // State 1 gives 50 gems, then moves to state 2 so the reward is paid only once.
+        // State 1 adds 50 gems, then moves to state 2 so the reward is paid only once.
         if(StorageAccess.get_playing_game() == 1)
         {
             Debug.Log("Increase coin");
             Debug.Log("gems_value" + gems_value);
-            StorageAccess.SetGem(50);
+            StorageAccess.SetGem(StorageAccess.GetGem() + 50);
             StorageAccess.set_playing_game(2);
         }
         if (CarSelectionScreenValue == 0)
