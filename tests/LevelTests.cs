@@ -78,6 +78,11 @@ public class LevelTests : Engine
 		EngineHost.Step();
 		EngineHost.Run(0.2f);
 		Assert.Equal(90 - 0.2f * wheel.wheelFreeSpeed, wheel.finalangle, 2);
+		EngineHost.SetTouches(Finger(2, pivot.x + 100, pivot.y, TouchPhase.Moved));
+		EngineHost.Step();
+		EngineHost.SetTouches(Finger(2, pivot.x + 98.7688f, pivot.y - 15.6434f, TouchPhase.Moved));
+		EngineHost.Step();
+		Assert.Equal(90 - 0.22f * wheel.wheelFreeSpeed + 90, wheel.finalangle, 2);
 	}
 
 	[Fact]

@@ -181,7 +181,7 @@ public class Part001Tests : Engine
 	}
 
 	[Fact]
-	public void SteeringWrapsAcrossZeroClampsAndReturnsWhenReleasedOutsideItsRect()
+	public void SteeringWrapsAcrossZeroClampsReturnsWhenReleasedOutsideItsRectAndTakesAFingerSlidingBackIn()
 	{
 		Drive();
 		Turn(350, TouchPhase.Began);
@@ -194,6 +194,10 @@ public class Part001Tests : Engine
 		Assert.True(wheel.returning);
 		EngineHost.Run(0.2f);
 		Assert.Equal(360 - 10 * 5, wheel.finalangle, 3);
+		Turn(90, TouchPhase.Moved);
+		Turn(80, TouchPhase.Moved);
+		Assert.False(wheel.returning);
+		Assert.Equal(360 - 11 * 5 - 10, wheel.finalangle, 3);
 	}
 
 	GameObject TimerIn(string level)

@@ -111,6 +111,9 @@ public class SteeringControl : UnityEngine.MonoBehaviour
 					if (touchrect.Contains(v)) {
 						returning = false;
 						fingerid = finger.fingerId;
+						// The baseline is where the finger enters, so its next move adds only its own turn.
+						UnityEngine.Vector2 t0 = v - pivotpoint;
+						angletpos1final = UnityEngine.Mathf.Atan2(t0.y, t0.x) * 57.29578f;
 					}
 				}
 			}

@@ -220,6 +220,9 @@ public class SteeringWheel : MonoBehaviour {
 					{
 						returning = false;
 						fingerid = t.fingerId;
+						// The baseline is where the finger enters, so its next move adds only its own turn.
+						Vector2 nt0 = touchPos - pivotpoint;
+						angletpos1final = Mathf.Atan2(nt0.y, nt0.x) * Mathf.Rad2Deg;
 						
 					}
 				} 
