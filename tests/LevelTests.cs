@@ -462,7 +462,7 @@ public class LevelTests : Engine
 	}
 
 	[Fact]
-	public void RepairPricedAtAllTheGemsShowsTheGemsPromptYetCanBeBought()
+	public void RepairPricedAtAllTheGemsShowsTheRepairPromptAndCanBeBought()
 	{
 		StorageAccess.SetGem(33);
 		Play();
@@ -470,8 +470,8 @@ public class LevelTests : Engine
 		EngineHost.Step(2);
 		DamageBar.InGameEnergyRecover = true;
 		EngineHost.Step(2);
-		Assert.False(bar.InGameEnergyRecoveryPrompt.activeSelf);
-		Assert.True(bar.GemesPrompt.activeSelf);
+		Assert.True(bar.InGameEnergyRecoveryPrompt.activeSelf);
+		Assert.False(bar.GemesPrompt.activeSelf);
 		DamageBar.BuyInGameEnergy = true;
 		EngineHost.Step();
 		Assert.Equal(0, StorageAccess.GetGem());

@@ -219,10 +219,9 @@ public class DamageBar : MonoBehaviour {
 		{
 			InGameEnergyRecover											=			false;
 			// The price equals the damage percentage, so a mask scale of 0.3 costs 30 gems. The
-			// prompt needs strictly more gems than the price, but the purchase below accepts an
-			// equal amount.
+			// prompt, like the purchase below, accepts an equal amount.
 			DamageRepairPrice											=			Mathf.RoundToInt((DamageBarMask.transform.localScale.x)*100);
-			if(GameControlManager.total_coin_collected > DamageRepairPrice)
+			if(GameControlManager.total_coin_collected >= DamageRepairPrice)
 			{
 				InGameEnergyRecoveryPrompt.SetActive(true);
 			}
