@@ -30,13 +30,17 @@ public class TouchControl : MonoBehaviour {
 					moveCar = 1;
 				}
 				if(Down.HitTest(touch.position)){
+					// A new Down touch brakes first again.
+					if(touch.phase == TouchPhase.Began){
+						reverseCar = false;
+					}
 					if(!reverseCar){
 						moveCar = 0;
 						handbrake = true;
 					}else{
 						moveCar = -1;
 					}
-					// After 0.3 seconds reverseCar turns true, so later Down touches reverse
+					// After 0.3 seconds reverseCar turns true, so the held Down touch reverses
 					// instead of braking.
 					StartCoroutine(ReverseCar(0.3f));
 				}
