@@ -65,7 +65,7 @@ public class SteeringControl : UnityEngine.MonoBehaviour
 			// Touch y is flipped because touches start at the bottom-left while GUI rects start at
 			// the top-left.
 			UnityEngine.Vector2 v = new UnityEngine.Vector2(finger.position.x, UnityEngine.Screen.height - finger.position.y);
-			if (finger.phase == UnityEngine.TouchPhase.Began && touchrect.Contains(v)) {
+			if (finger.phase == UnityEngine.TouchPhase.Began && touchrect.Contains(v) && fingerid < 0) {
 				TouchControl.controle_active = true;
 				returning = false;
 				tpos1 = v;
@@ -118,9 +118,8 @@ public class SteeringControl : UnityEngine.MonoBehaviour
 				}
 			}
 			if (finger.phase == UnityEngine.TouchPhase.Ended || finger.phase == UnityEngine.TouchPhase.Canceled) {
-				// Any touch ending inside touchrect releases the wheel, even if it is not the
-				// tracked finger.
-				if ((finger.fingerId == fingerid && touchrect.Contains(v)) || touchrect.Contains(v)) {
+				// Only the tracked finger ending inside touchrect releases the wheel.
+				if (finger.fingerId == fingerid && touchrect.Contains(v)) {
 					fingerid = -1;
 					returning = true;
 				}

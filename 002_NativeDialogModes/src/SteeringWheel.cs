@@ -155,7 +155,7 @@ public class SteeringWheel : MonoBehaviour {
 			{
 
 
-				if(touchrect.Contains(touchPos))
+				if(touchrect.Contains(touchPos) && fingerid < 0)
 				{
 					returning = false;
 					tpos1 = touchPos;
@@ -230,7 +230,7 @@ public class SteeringWheel : MonoBehaviour {
 
 			if(t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
 			{
-				if((t.fingerId == fingerid && touchrect.Contains(touchPos)) || touchrect.Contains(touchPos))
+				if(t.fingerId == fingerid && touchrect.Contains(touchPos))
 				{
 					fingerid = -1;
 					returning = true;
