@@ -24,7 +24,9 @@ public class SmoothFollowCSharp : MonoBehaviour {
         {
             // The lookup repeats every frame until an object tagged "PlayerCar" with a child named
             // "Follow" exists.
-            target = GameObject.FindGameObjectWithTag("PlayerCar").transform.FindChild("Follow").transform;
+            GameObject car = GameObject.FindGameObjectWithTag("PlayerCar");
+            if (car) target = car.transform.FindChild("Follow");
+            if (!target) return;
         }
         // This point is in the target's local space, 1.2 units above it and 4 units behind it.
         Vector3 wantedPositionz = target.TransformPoint(new Vector3(0, 1.2f, -4));
