@@ -64,8 +64,8 @@ public class Car_Controller : UnityEngine.MonoBehaviour
 		maxtorque = 55;
 		topspeed = 120;
 		maxreversespeed = 50;
-		((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.isKinematic = true;
-		((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.mass = 1030;
+		transform.rigidbody.isKinematic = true;
+		transform.rigidbody.mass = 1030;
 	}
 
 	public virtual void FixedUpdate()
@@ -75,7 +75,7 @@ public class Car_Controller : UnityEngine.MonoBehaviour
 		Controle();
 		Handbrake();
 
-		if (!((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.isKinematic) {
+		if (!transform.rigidbody.isKinematic) {
 			// rpm / 60 * 360 is degrees per second, scaled to this step. For example, 120 rpm is
 			// 720°/s, so a 0.02 s step turns 14.4°.
 			wheel_FL_Trans.Rotate(wheel_FL.rpm / 60 * 360 * UnityEngine.Time.deltaTime, 0, 0);
@@ -83,7 +83,7 @@ public class Car_Controller : UnityEngine.MonoBehaviour
 			wheel_RL1_Trans.Rotate(wheel_RL1.rpm / 60 * 360 * UnityEngine.Time.deltaTime, 0, 0);
 			wheel_RR1_Trans.Rotate(wheel_RR1.rpm / 60 * 360 * UnityEngine.Time.deltaTime, 0, 0);
 		}
-		else if (((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.isKinematic) {
+		else if (transform.rigidbody.isKinematic) {
 			wheel_FL_Trans.Rotate(UnityEngine.Vector3.zero);
 			wheel_FR_Trans.Rotate(UnityEngine.Vector3.zero);
 			wheel_RL1_Trans.Rotate(UnityEngine.Vector3.zero);
@@ -103,14 +103,14 @@ public class Car_Controller : UnityEngine.MonoBehaviour
 		// With no control active, drag creeps up by 0.0001 each physics step. From 0.8 it needs
 		// 192,000 steps to pass 20, at which point the body is frozen.
 		if (!TouchControl.controle_active) {
-			((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.drag += 0.0001F;
-			if (((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.drag > 20) {
-				((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.drag = 50;
-				((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.isKinematic = true;
+			transform.rigidbody.drag += 0.0001F;
+			if (transform.rigidbody.drag > 20) {
+				transform.rigidbody.drag = 50;
+				transform.rigidbody.isKinematic = true;
 			}
 		}
 		else {
-			((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.drag = 0.8F;
+			transform.rigidbody.drag = 0.8F;
 		}
 	}
 
@@ -120,7 +120,7 @@ public class Car_Controller : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void Update()
 	{
-		((UnityEngine.Component)this).rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezeRotationY;
+		rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezeRotationY;
 	}
 
 	public virtual void Controle()
@@ -134,8 +134,7 @@ public class Car_Controller : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void Handbrake()
 	{
-		bool handbrake = true;
-		if (UnityEngine.Input.GetButton("Jump") || TouchControl.handbrake == handbrake) {
+		if (UnityEngine.Input.GetButton("Jump") || TouchControl.handbrake) {
 			braked = true;
 		}
 		else {
@@ -155,7 +154,7 @@ public class Car_Controller : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void RigidbodyKinematic(bool isKinematic)
 	{
-		((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.isKinematic = isKinematic;
+		transform.rigidbody.isKinematic = isKinematic;
 	}
 
 	/// <summary>
@@ -166,7 +165,7 @@ public class Car_Controller : UnityEngine.MonoBehaviour
 	{
 		yield return new UnityEngine.WaitForSeconds(time);
 
-		((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.isKinematic = true;
+		transform.rigidbody.isKinematic = true;
 	}
 
 	public virtual void ForAndroidDevice()
@@ -188,15 +187,15 @@ public class Car_Controller : UnityEngine.MonoBehaviour
 
 		// Lerp clamps speedFactor to [0, 1]. With the defaults the angle is 35° at rest, 25° at 15
 		// m/s and 15° from 30 m/s up.
-		float speedFactor = ((UnityEngine.Component)this).rigidbody.velocity.magnitude / lowestSpeedAtspeed;
+		float speedFactor = rigidbody.velocity.magnitude / lowestSpeedAtspeed;
 		float currentSteerAngle = UnityEngine.Mathf.Lerp(lowspeedsteerangle, highspeedsteerangle, speedFactor);
 		// The steering x is finalangle / 360, so it lies in [-1, 1].
-		currentSteerAngle *= ((SteeringControl)((UnityEngine.Component)joystickControl).GetComponent(typeof(SteeringControl))).x;
+		currentSteerAngle *= joystickControl.GetComponent<SteeringControl>().x;
 		wheel_FL.steerAngle = currentSteerAngle;
 		wheel_FR.steerAngle = currentSteerAngle;
 
 		if (currentSteerAngle != 0) {
-			((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.freezeRotation = false;
+			transform.rigidbody.freezeRotation = false;
 		}
 
 		// With no throttle, a light brake eases the car to a stop.
@@ -229,7 +228,7 @@ public class Car_Controller : UnityEngine.MonoBehaviour
 			wheel_RR1.motorTorque = 0;
 		}
 
-		float speedFactor = ((UnityEngine.Component)this).rigidbody.velocity.magnitude / lowestSpeedAtspeed;
+		float speedFactor = rigidbody.velocity.magnitude / lowestSpeedAtspeed;
 		float currentSteerAngle = UnityEngine.Mathf.Lerp(lowspeedsteerangle, highspeedsteerangle, speedFactor);
 		currentSteerAngle *= UnityEngine.Input.GetAxis("Horizontal");
 		wheel_FL.steerAngle = currentSteerAngle;
@@ -237,7 +236,7 @@ public class Car_Controller : UnityEngine.MonoBehaviour
 
 		if (UnityEngine.Input.GetKey(UnityEngine.KeyCode.UpArrow)) {
 			TouchControl.controle_active = true;
-			((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.isKinematic = false;
+			transform.rigidbody.isKinematic = false;
 			TouchControl.moveCar = 1;
 		}
 		else {
@@ -247,7 +246,7 @@ public class Car_Controller : UnityEngine.MonoBehaviour
 		}
 
 		if (UnityEngine.Input.GetAxis("Horizontal") != 0) {
-			((UnityEngine.Component)((UnityEngine.Component)this).transform).rigidbody.freezeRotation = false;
+			transform.rigidbody.freezeRotation = false;
 		}
 
 		if (TouchControl.moveCar == 0) {
