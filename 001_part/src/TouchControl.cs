@@ -40,7 +40,7 @@ public class TouchControl : UnityEngine.MonoBehaviour
 	{
 		// Requires an object named Player_car carrying a Car_Controller.
 		carControllerTransform = UnityEngine.GameObject.Find("Player_car").transform;
-		carControllerScript = (Car_Controller)((UnityEngine.Component)carControllerTransform).GetComponent(typeof(Car_Controller));
+		carControllerScript = carControllerTransform.GetComponent<Car_Controller>();
 		controle_active = false;
 		moveCar = 0;
 
@@ -50,54 +50,38 @@ public class TouchControl : UnityEngine.MonoBehaviour
 		// fractions.
 		if (UnityEngine.Screen.width > 480 || UnityEngine.Screen.height > 320) {
 			if (UnityEngine.Screen.width < 855 || UnityEngine.Screen.height < 481) {
-				float x = 0.09f;
-				((UnityEngine.Component)joystick_area_tran).transform.position = new UnityEngine.Vector3(x, ((UnityEngine.Component)joystick_area_tran).transform.position.y, ((UnityEngine.Component)joystick_area_tran).transform.position.z);
-				float y = 0.09f;
-				((UnityEngine.Component)joystick_area_tran).transform.position = new UnityEngine.Vector3(((UnityEngine.Component)joystick_area_tran).transform.position.x, y, ((UnityEngine.Component)joystick_area_tran).transform.position.z);
-				int width = 310;
+				joystick_area_tran.transform.position = new UnityEngine.Vector3(0.09f, joystick_area_tran.transform.position.y, joystick_area_tran.transform.position.z);
+				joystick_area_tran.transform.position = new UnityEngine.Vector3(joystick_area_tran.transform.position.x, 0.09f, joystick_area_tran.transform.position.z);
 				// The joystick area is 310x310 pixels on these screens and 180x180 on the
 				// smallest.
-				joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, width, joystick_area.pixelInset.height);
-				int height = 310;
-				joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, joystick_area.pixelInset.width, height);
+				joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, 310, joystick_area.pixelInset.height);
+				joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, joystick_area.pixelInset.width, 310);
 			}
 		}
 
 		if (UnityEngine.Screen.width > 854 || UnityEngine.Screen.height > 480) {
 			if (UnityEngine.Screen.width < 1025 || UnityEngine.Screen.height < 601) {
-				float x = 0.075f;
-				((UnityEngine.Component)joystick_area_tran).transform.position = new UnityEngine.Vector3(x, ((UnityEngine.Component)joystick_area_tran).transform.position.y, ((UnityEngine.Component)joystick_area_tran).transform.position.z);
-				float y = 0.075f;
-				((UnityEngine.Component)joystick_area_tran).transform.position = new UnityEngine.Vector3(((UnityEngine.Component)joystick_area_tran).transform.position.x, y, ((UnityEngine.Component)joystick_area_tran).transform.position.z);
-				int width = 310;
-				joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, width, joystick_area.pixelInset.height);
-				int height = 310;
-				joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, joystick_area.pixelInset.width, height);
+				joystick_area_tran.transform.position = new UnityEngine.Vector3(0.075f, joystick_area_tran.transform.position.y, joystick_area_tran.transform.position.z);
+				joystick_area_tran.transform.position = new UnityEngine.Vector3(joystick_area_tran.transform.position.x, 0.075f, joystick_area_tran.transform.position.z);
+				joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, 310, joystick_area.pixelInset.height);
+				joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, joystick_area.pixelInset.width, 310);
 			}
 		}
 
 		if (UnityEngine.Screen.width > 1024 || UnityEngine.Screen.height > 600) {
 			if (UnityEngine.Screen.width < 1281 || UnityEngine.Screen.height < 801) {
-				float x = 0.06f;
-				((UnityEngine.Component)joystick_area_tran).transform.position = new UnityEngine.Vector3(x, ((UnityEngine.Component)joystick_area_tran).transform.position.y, ((UnityEngine.Component)joystick_area_tran).transform.position.z);
-				float y = 0.065f;
-				((UnityEngine.Component)joystick_area_tran).transform.position = new UnityEngine.Vector3(((UnityEngine.Component)joystick_area_tran).transform.position.x, y, ((UnityEngine.Component)joystick_area_tran).transform.position.z);
-				int width = 310;
-				joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, width, joystick_area.pixelInset.height);
-				int height = 310;
-				joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, joystick_area.pixelInset.width, height);
+				joystick_area_tran.transform.position = new UnityEngine.Vector3(0.06f, joystick_area_tran.transform.position.y, joystick_area_tran.transform.position.z);
+				joystick_area_tran.transform.position = new UnityEngine.Vector3(joystick_area_tran.transform.position.x, 0.065f, joystick_area_tran.transform.position.z);
+				joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, 310, joystick_area.pixelInset.height);
+				joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, joystick_area.pixelInset.width, 310);
 			}
 		}
 
 		if (UnityEngine.Screen.width < 481 || UnityEngine.Screen.height < 321) {
-			float x = 0.15f;
-			((UnityEngine.Component)joystick_area_tran).transform.position = new UnityEngine.Vector3(x, ((UnityEngine.Component)joystick_area_tran).transform.position.y, ((UnityEngine.Component)joystick_area_tran).transform.position.z);
-			float y = 0.11f;
-			((UnityEngine.Component)joystick_area_tran).transform.position = new UnityEngine.Vector3(((UnityEngine.Component)joystick_area_tran).transform.position.x, y, ((UnityEngine.Component)joystick_area_tran).transform.position.z);
-			int width = 180;
-			joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, width, joystick_area.pixelInset.height);
-			int height = 180;
-			joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, joystick_area.pixelInset.width, height);
+			joystick_area_tran.transform.position = new UnityEngine.Vector3(0.15f, joystick_area_tran.transform.position.y, joystick_area_tran.transform.position.z);
+			joystick_area_tran.transform.position = new UnityEngine.Vector3(joystick_area_tran.transform.position.x, 0.11f, joystick_area_tran.transform.position.z);
+			joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, 180, joystick_area.pixelInset.height);
+			joystick_area.pixelInset = new UnityEngine.Rect(joystick_area.pixelInset.x, joystick_area.pixelInset.y, joystick_area.pixelInset.width, 180);
 		}
 	}
 
@@ -108,14 +92,14 @@ public class TouchControl : UnityEngine.MonoBehaviour
 
 			if (t.phase == UnityEngine.TouchPhase.Ended) {
 				// Gear
-				if (((UnityEngine.GUIElement)gear).HitTest(t.position)) {
+				if (gear.HitTest(t.position)) {
 					// Gear state lives only in which texture is shown, compared by name. It
 					// toggles when a touch ends on the button.
-					if (((UnityEngine.Component)gear).guiTexture.texture.name.Equals(forward.name)) {
-						((UnityEngine.Component)gear).guiTexture.texture = reverse;
+					if (gear.guiTexture.texture.name.Equals(forward.name)) {
+						gear.guiTexture.texture = reverse;
 					}
 					else {
-						((UnityEngine.Component)gear).guiTexture.texture = forward;
+						gear.guiTexture.texture = forward;
 					}
 				}
 
@@ -123,18 +107,18 @@ public class TouchControl : UnityEngine.MonoBehaviour
 
 			if (t.phase == UnityEngine.TouchPhase.Began || t.phase == UnityEngine.TouchPhase.Stationary || t.phase == UnityEngine.TouchPhase.Moved) {
 				// Acc
-				if (((UnityEngine.GUIElement)Acc).HitTest(t.position)) {
+				if (Acc.HitTest(t.position)) {
 					// Holding the accelerator releases the body and drives forward or backward
 					// depending on the gear texture.
 					carControllerScript.RigidbodyKinematic(false);
 					controle_active = true;
-					if (((UnityEngine.Component)gear).guiTexture.texture.name.Equals(forward.name))
+					if (gear.guiTexture.texture.name.Equals(forward.name))
 						moveCar = 1;
 					else
 						moveCar = -1;
 				}
 				// Brake
-				if (((UnityEngine.GUIElement)brake).HitTest(t.position)) {
+				if (brake.HitTest(t.position)) {
 					// Brake zeroes drive and freezes the body at once. handbrake also makes
 					// Car_Controller lock the rear wheels.
 					moveCar = 0;
@@ -151,13 +135,13 @@ public class TouchControl : UnityEngine.MonoBehaviour
 				// An ending touch cuts drive. With the wheel centred, the body freezes 6 s later.
 				moveCar = 0;
 				handbrake = false;
-				if (((SteeringControl)((UnityEngine.Component)carControllerScript.joystickControl).GetComponent(typeof(SteeringControl))).x == 0)
+				if (carControllerScript.joystickControl.GetComponent<SteeringControl>().x == 0)
 					StartCoroutine(StopMovement(6f));
 			}
 
 			if (t.phase == UnityEngine.TouchPhase.Ended) {
 				// Acc
-				if (((UnityEngine.GUIElement)Acc).HitTest(t.position)) {
+				if (Acc.HitTest(t.position)) {
 					// Lifting off the accelerator also schedules the 6 s freeze.
 					moveCar = 0;
 					handbrake = false;
@@ -168,13 +152,13 @@ public class TouchControl : UnityEngine.MonoBehaviour
 
 			if (t.phase == UnityEngine.TouchPhase.Began || t.phase == UnityEngine.TouchPhase.Stationary || t.phase == UnityEngine.TouchPhase.Moved) {
 				// A touch on any control marks input as active.
-				if (((UnityEngine.GUIElement)Acc).HitTest(t.position) || ((UnityEngine.GUIElement)brake).HitTest(t.position) || ((UnityEngine.GUIElement)gear).HitTest(t.position) || ((UnityEngine.GUIElement)joystick_area).HitTest(t.position) || ((UnityEngine.GUIElement)camera_change).HitTest(t.position) || ((UnityEngine.GUIElement)levelselection).HitTest(t.position))
+				if (Acc.HitTest(t.position) || brake.HitTest(t.position) || gear.HitTest(t.position) || joystick_area.HitTest(t.position) || camera_change.HitTest(t.position) || levelselection.HitTest(t.position))
 					controle_active = true;
 
 				if (t.phase == UnityEngine.TouchPhase.Began) {
 					// A new touch outside every control clears the flag, which starts the drag
 					// build-up in Car_Controller.
-					if (!((UnityEngine.GUIElement)Acc).HitTest(t.position) && !((UnityEngine.GUIElement)brake).HitTest(t.position) && !((UnityEngine.GUIElement)gear).HitTest(t.position) && !((UnityEngine.GUIElement)joystick_area).HitTest(t.position) && !((UnityEngine.GUIElement)camera_change).HitTest(t.position) && !((UnityEngine.GUIElement)levelselection).HitTest(t.position))
+					if (!Acc.HitTest(t.position) && !brake.HitTest(t.position) && !gear.HitTest(t.position) && !joystick_area.HitTest(t.position) && !camera_change.HitTest(t.position) && !levelselection.HitTest(t.position))
 						controle_active = false;
 				}
 			}
@@ -182,10 +166,10 @@ public class TouchControl : UnityEngine.MonoBehaviour
 		}// input touch count
 
 		if (UnityEngine.Input.GetMouseButtonDown(0)) {
-			if (((UnityEngine.GUIElement)levelselection).HitTest(UnityEngine.Input.mousePosition)) {
+			if (levelselection.HitTest(UnityEngine.Input.mousePosition)) {
 			}
 
-			if (((UnityEngine.GUIElement)pauseButton).HitTest(UnityEngine.Input.mousePosition)) {
+			if (pauseButton.HitTest(UnityEngine.Input.mousePosition)) {
 			}
 		}
 	}
