@@ -10,7 +10,7 @@ public class Timer : UnityEngine.MonoBehaviour
 
 	public virtual void Start()
 	{
-		timer = (UnityEngine.TextMesh)((UnityEngine.Component)this).GetComponent(typeof(UnityEngine.TextMesh));
+		timer = GetComponent<UnityEngine.TextMesh>();
 		timeup = false;
 	}
 

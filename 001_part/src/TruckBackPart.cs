@@ -11,6 +11,6 @@ public class TruckBackPart : UnityEngine.MonoBehaviour
 	public virtual void Start()
 	{
 		playerCar = UnityEngine.GameObject.Find("Player_car").transform;
-		rearBody = ((UnityEngine.Component)this).transform.FindChild("RearBody");
+		rearBody = transform.FindChild("RearBody");
 	}
 }

@@ -139,7 +139,7 @@ public class GameControlManager  : MonoBehaviour
 	}
 	void Update()
 	{
-		if((UnityEngine.Object)UpgradeCarPrompt != (UnityEngine.Object)null )
+		if(UpgradeCarPrompt != null )
 		{
 			if(ShowUpgradePrompt)
 				UpgradeCarPrompt.SetActive(true);

@@ -95,7 +95,7 @@ public class SteeringWheel : MonoBehaviour {
 			touchrect = new Rect(10,Screen.height -315, 310, 310);
 		}
 		
-		sWidth = (float)Screen.width;
+		sWidth = Screen.width;
 		// Scales against a 1920-wide layout, e.g. a 960-pixel-wide screen gives 0.5.
 		guiRatio = sWidth / 1920;
 		GUIsF = new Vector3(guiRatio, guiRatio, 1.0f);
