@@ -72,15 +72,15 @@ public class SteeringControl : UnityEngine.MonoBehaviour
 				fingerid = finger.fingerId;
 				UnityEngine.Vector2 t1 = tpos1 - pivotpoint;
 				// The angle is converted to degrees and mapped into [0, 360).
-				angletpos1 = UnityEngine.Mathf.Atan2(t1.y, t1.x) * 57.29578f;
+				angletpos1 = UnityEngine.Mathf.Atan2(t1.y, t1.x) * UnityEngine.Mathf.Rad2Deg;
 				if (angletpos1 < 0) angletpos1 = 360 + angletpos1;
 				angletpos1final = angletpos1;
 			}
 			if ((finger.phase == UnityEngine.TouchPhase.Moved || finger.phase == UnityEngine.TouchPhase.Stationary) && touchrect.Contains(v) && finger.fingerId == fingerid) {
 				TouchControl.controle_active = true;
 				tpos2 = v;
-				UnityEngine.Vector2 t2 = tpos2 - (UnityEngine.Vector2)pivotpoint;
-				angletpos2 = UnityEngine.Mathf.Atan2(t2.y, t2.x) * 57.29578f;
+				UnityEngine.Vector2 t2 = tpos2 - pivotpoint;
+				angletpos2 = UnityEngine.Mathf.Atan2(t2.y, t2.x) * UnityEngine.Mathf.Rad2Deg;
 				if (angletpos2 < 0) angletpos2 = 360 + angletpos2;
 				angletpos2final = angletpos2;
 
@@ -113,7 +113,7 @@ public class SteeringControl : UnityEngine.MonoBehaviour
 						fingerid = finger.fingerId;
 						// The baseline is where the finger enters, so its next move adds only its own turn.
 						UnityEngine.Vector2 t0 = v - pivotpoint;
-						angletpos1final = UnityEngine.Mathf.Atan2(t0.y, t0.x) * 57.29578f;
+						angletpos1final = UnityEngine.Mathf.Atan2(t0.y, t0.x) * UnityEngine.Mathf.Rad2Deg;
 					}
 				}
 			}
