@@ -108,7 +108,7 @@ public class DamageBar : MonoBehaviour {
 		switch (ModeSelectionManager.CarSelectionScreenValue)
 		{
 			case 0:
-				if(PlayerPrefs.HasKey("Car1HealthPercentage"))
+				if(PlayerPrefs.HasKey(Database.Car1Health))
 				{
 					currentHealth					 			=			StorageAccess.GetHealth_Car1();
 				}
@@ -117,13 +117,13 @@ public class DamageBar : MonoBehaviour {
 					currentHealth														=			100.0f;
 				}
 
-			Strength = StorageAccess.GetStrengthUG ("StrengthUG1");
+			Strength = StorageAccess.GetStrengthUG (Database.StrengthUG1);
 			
 				break;
 			
 			
 			case 1:
-				if(PlayerPrefs.HasKey("Car2HealthPercentage"))
+				if(PlayerPrefs.HasKey(Database.Car2Health))
 				{
 					currentHealth					 			=			StorageAccess.GetHealth_Car2();
 				}
@@ -131,12 +131,12 @@ public class DamageBar : MonoBehaviour {
 				{
 					currentHealth								 					=			100.0f;
 				}
-				Strength = StorageAccess.GetStrengthUG ("StrengthUG2");
+				Strength = StorageAccess.GetStrengthUG (Database.StrengthUG2);
 				break;
 			
 			
 			case 2:
-				if(PlayerPrefs.HasKey("Car3HealthPercentage"))
+				if(PlayerPrefs.HasKey(Database.Car3Health))
 				{
 					currentHealth					 			=			StorageAccess.GetHealth_Car3();
 				}
@@ -144,12 +144,12 @@ public class DamageBar : MonoBehaviour {
 				{
 					currentHealth								 					=			100.0f;
 				}
-				Strength = StorageAccess.GetStrengthUG ("StrengthUG3");
+				Strength = StorageAccess.GetStrengthUG (Database.StrengthUG3);
 				break;
 			
 			
 			case 3:
-				if(PlayerPrefs.HasKey("Car4HealthPercentage"))
+				if(PlayerPrefs.HasKey(Database.Car4Health))
 				{
 					currentHealth					 			=			StorageAccess.GetHealth_Car4();
 				}
@@ -157,10 +157,10 @@ public class DamageBar : MonoBehaviour {
 				{
 					currentHealth								 					=			100.0f;
 				}
-				Strength = StorageAccess.GetStrengthUG ("StrengthUG4");
+				Strength = StorageAccess.GetStrengthUG (Database.StrengthUG4);
 				break;
 			case 4:
-				if(PlayerPrefs.HasKey("Car5HealthPercentage"))
+				if(PlayerPrefs.HasKey(Database.Car5Health))
 				{
 					currentHealth					 			=			StorageAccess.GetHealth_Car5();
 				}
@@ -168,7 +168,7 @@ public class DamageBar : MonoBehaviour {
 				{
 					currentHealth								 					=			100.0f;
 				}
-				Strength = StorageAccess.GetStrengthUG ("StrengthUG5");
+				Strength = StorageAccess.GetStrengthUG (Database.StrengthUG5);
 
 				break;
 

@@ -78,7 +78,7 @@ public class GameControlManager  : MonoBehaviour
 		is_revmob_activated = true;
 		total_coin_collected			= 0;
 		CoinToStore						= 0;
-		if(PlayerPrefs.HasKey("TotalGem"))
+		if(PlayerPrefs.HasKey(Database.TotalGem))
 		{
 			TotalCoinCollect 			=  StorageAccess.GetGem();
 
@@ -118,7 +118,7 @@ public class GameControlManager  : MonoBehaviour
 			CarControlList.Add(i.gameObject);
 		}
 		AudioSource cameraSource = GameObject.Find("Main Camera").GetComponent<AudioSource>();
-		string value = PlayerPrefs.GetString("music_settings","true");
+		string value = PlayerPrefs.GetString(Database.PLAYER_PREFS_MUSIC_SETTINGS,"true");
 		if(value.Equals("true"))
 		{
 			cameraSource.mute = false;
@@ -127,7 +127,7 @@ public class GameControlManager  : MonoBehaviour
 		{
 			cameraSource.mute = true;
 		}
-		string value_sfx = PlayerPrefs.GetString("sfx_settings","true");
+		string value_sfx = PlayerPrefs.GetString(Database.PLAYER_PREFS_SFX_SETTINGS,"true");
 		if(value_sfx.Equals("true"))
 		{
 			Database.sfxEnable = true;
@@ -685,7 +685,7 @@ public class GameControlManager  : MonoBehaviour
 	{
 		//sound
 		GameObject soundbutton = GameObject.Find("Button_Sound");
-		string sfx = PlayerPrefs.GetString("sfx_settings","true");
+		string sfx = PlayerPrefs.GetString(Database.PLAYER_PREFS_SFX_SETTINGS,"true");
 		if(sfx.Equals("true"))
 		{
 			soundbutton.GetComponent<tk2dSprite>().spriteId = 16;
@@ -697,7 +697,7 @@ public class GameControlManager  : MonoBehaviour
 		
 		//music
 		GameObject musicbutton = GameObject.Find("Button_Music");
-		string music = PlayerPrefs.GetString("music_settings","true");
+		string music = PlayerPrefs.GetString(Database.PLAYER_PREFS_MUSIC_SETTINGS,"true");
 		if(music.Equals("true"))
 		{
 			musicbutton.GetComponent<tk2dSprite>().spriteId = 11;

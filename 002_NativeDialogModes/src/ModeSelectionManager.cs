@@ -51,31 +51,31 @@ public class ModeSelectionManager : MonoBehaviour {
 		hideUnlockModePrompt = false;
 		UnlockModePrompt.SetActive(false);
 		// A car with no saved health key starts at full health (100).
-		if(PlayerPrefs.HasKey("Car1HealthPercentage")){
+		if(PlayerPrefs.HasKey(Database.Car1Health)){
 			Car1Health = StorageAccess.GetHealth_Car1();
 		}
 		else{
 			Car1Health = 100;
 		}
-		if(PlayerPrefs.HasKey("Car2HealthPercentage")){
+		if(PlayerPrefs.HasKey(Database.Car2Health)){
 			Car2Health = StorageAccess.GetHealth_Car2();
 		}
 		else{
 			Car2Health = 100;
 		}
-		if(PlayerPrefs.HasKey("Car3HealthPercentage")){
+		if(PlayerPrefs.HasKey(Database.Car3Health)){
 			Car3Health = StorageAccess.GetHealth_Car3();
 		}
 		else{
 			Car3Health = 100;
 		}
-		if(PlayerPrefs.HasKey("Car4HealthPercentage")){
+		if(PlayerPrefs.HasKey(Database.Car4Health)){
 			Car4Health = StorageAccess.GetHealth_Car4();
 		}
 		else{
 			Car4Health = 100;
 		}
-		if(PlayerPrefs.HasKey("Car5HealthPercentage")){
+		if(PlayerPrefs.HasKey(Database.Car5Health)){
 			Car5Health = StorageAccess.GetHealth_Car5();
 		}
 		else{
@@ -107,7 +107,7 @@ public class ModeSelectionManager : MonoBehaviour {
 
 		AudioSource soundSource = GameObject.Find("tk2dCamera").GetComponent<AudioSource>();
 		// The music setting is stored as a string, and a missing key counts as "true" (music on).
-		string val = PlayerPrefs.GetString("music_settings","true");
+		string val = PlayerPrefs.GetString(Database.PLAYER_PREFS_MUSIC_SETTINGS,"true");
 
 		if(val.Equals("true")){
 			soundSource.mute = false;
@@ -672,9 +672,9 @@ public class ModeSelectionManager : MonoBehaviour {
 		switch(value)
 		{
 		case 0:
-			SpeedFeature(StorageAccess.GetTopSpeedUG("SpeedUG1"));
-			HandlingFeature(StorageAccess.GetHandlingUG("HandlingUG1"));
-			StrengthFeature(StorageAccess.GetStrengthUG("StrengthUG1"));
+			SpeedFeature(StorageAccess.GetTopSpeedUG(Database.SpeedUG1));
+			HandlingFeature(StorageAccess.GetHandlingUG(Database.HandlingUG1));
+			StrengthFeature(StorageAccess.GetStrengthUG(Database.StrengthUG1));
 
 			SpeedGemsUG.GetComponent<tk2dTextMesh>().text = Database.SpeedGemValue[0].ToString();
 			HandlingGemsUG.GetComponent<tk2dTextMesh>().text = Database.SpeedGemValue[0].ToString();
@@ -682,9 +682,9 @@ public class ModeSelectionManager : MonoBehaviour {
 
 			break;
 		case 1:
-			SpeedFeature(StorageAccess.GetTopSpeedUG("SpeedUG2"));
-			HandlingFeature(StorageAccess.GetHandlingUG("HandlingUG2"));
-			StrengthFeature(StorageAccess.GetStrengthUG("StrengthUG2"));
+			SpeedFeature(StorageAccess.GetTopSpeedUG(Database.SpeedUG2));
+			HandlingFeature(StorageAccess.GetHandlingUG(Database.HandlingUG2));
+			StrengthFeature(StorageAccess.GetStrengthUG(Database.StrengthUG2));
 
 			SpeedGemsUG.GetComponent<tk2dTextMesh>().text = Database.SpeedGemValue[1].ToString();
 			HandlingGemsUG.GetComponent<tk2dTextMesh>().text = Database.SpeedGemValue[1].ToString();
@@ -692,9 +692,9 @@ public class ModeSelectionManager : MonoBehaviour {
 
 			break;
 		case 2:
-			SpeedFeature(StorageAccess.GetTopSpeedUG("SpeedUG3"));
-			HandlingFeature(StorageAccess.GetHandlingUG("HandlingUG3"));
-			StrengthFeature(StorageAccess.GetStrengthUG("StrengthUG3"));
+			SpeedFeature(StorageAccess.GetTopSpeedUG(Database.SpeedUG3));
+			HandlingFeature(StorageAccess.GetHandlingUG(Database.HandlingUG3));
+			StrengthFeature(StorageAccess.GetStrengthUG(Database.StrengthUG3));
 
 			SpeedGemsUG.GetComponent<tk2dTextMesh>().text = Database.SpeedGemValue[2].ToString();
 			HandlingGemsUG.GetComponent<tk2dTextMesh>().text = Database.SpeedGemValue[2].ToString();
@@ -702,9 +702,9 @@ public class ModeSelectionManager : MonoBehaviour {
 
 			break;
 		case 3:
-			SpeedFeature(StorageAccess.GetTopSpeedUG("SpeedUG4"));
-			HandlingFeature(StorageAccess.GetHandlingUG("HandlingUG4"));
-			StrengthFeature(StorageAccess.GetStrengthUG("StrengthUG4"));
+			SpeedFeature(StorageAccess.GetTopSpeedUG(Database.SpeedUG4));
+			HandlingFeature(StorageAccess.GetHandlingUG(Database.HandlingUG4));
+			StrengthFeature(StorageAccess.GetStrengthUG(Database.StrengthUG4));
 
 			SpeedGemsUG.GetComponent<tk2dTextMesh>().text = Database.SpeedGemValue[3].ToString();
 			HandlingGemsUG.GetComponent<tk2dTextMesh>().text = Database.SpeedGemValue[3].ToString();
@@ -712,9 +712,9 @@ public class ModeSelectionManager : MonoBehaviour {
 
 			break;
 		case 4:
-			SpeedFeature(StorageAccess.GetTopSpeedUG("SpeedUG5"));
-			HandlingFeature(StorageAccess.GetHandlingUG("HandlingUG5"));
-			StrengthFeature(StorageAccess.GetStrengthUG("StrengthUG5"));
+			SpeedFeature(StorageAccess.GetTopSpeedUG(Database.SpeedUG5));
+			HandlingFeature(StorageAccess.GetHandlingUG(Database.HandlingUG5));
+			StrengthFeature(StorageAccess.GetStrengthUG(Database.StrengthUG5));
 
 			SpeedGemsUG.GetComponent<tk2dTextMesh>().text = Database.SpeedGemValue[4].ToString();
 			HandlingGemsUG.GetComponent<tk2dTextMesh>().text = Database.SpeedGemValue[4].ToString();
@@ -976,77 +976,77 @@ public class ModeSelectionManager : MonoBehaviour {
 		
 		// PlayerPrefs.GetInt returns 0 for a missing key, so 0 counts as "not set yet". A stored
 		// value of 0 is therefore also replaced on every launch.
-		if(PlayerPrefs.GetInt("TotalGem") == 0){
+		if(PlayerPrefs.GetInt(Database.TotalGem) == 0){
 			StorageAccess.SetGem(Database.FreeGem);
 		}
 		// Starting upgrade level for each car, one key per car (suffix 1 to 5 matches car index 0
 		// to 4). Each level has to stay within that car's bar count in the *UGMaxArray tables.
-		if(PlayerPrefs.GetInt("SpeedUG1") == 0){
-			StorageAccess.SetTopSpeedUG(2,"SpeedUG1");
+		if(PlayerPrefs.GetInt(Database.SpeedUG1) == 0){
+			StorageAccess.SetTopSpeedUG(2,Database.SpeedUG1);
 		}
-		if(PlayerPrefs.GetInt("SpeedUG2") == 0){
-			StorageAccess.SetTopSpeedUG(3,"SpeedUG2");
+		if(PlayerPrefs.GetInt(Database.SpeedUG2) == 0){
+			StorageAccess.SetTopSpeedUG(3,Database.SpeedUG2);
 		}
-		if(PlayerPrefs.GetInt("SpeedUG3") == 0){
-			StorageAccess.SetTopSpeedUG(4,"SpeedUG3");
+		if(PlayerPrefs.GetInt(Database.SpeedUG3) == 0){
+			StorageAccess.SetTopSpeedUG(4,Database.SpeedUG3);
 		}
-		if(PlayerPrefs.GetInt("SpeedUG4") == 0){
-			StorageAccess.SetTopSpeedUG(6,"SpeedUG4");
+		if(PlayerPrefs.GetInt(Database.SpeedUG4) == 0){
+			StorageAccess.SetTopSpeedUG(6,Database.SpeedUG4);
 		}
-		if(PlayerPrefs.GetInt("SpeedUG5") == 0){
-			StorageAccess.SetTopSpeedUG(8,"SpeedUG5");
+		if(PlayerPrefs.GetInt(Database.SpeedUG5) == 0){
+			StorageAccess.SetTopSpeedUG(8,Database.SpeedUG5);
 		}
 
 		//Car Handling Stuff
-		if(PlayerPrefs.GetInt("HandlingUG1") == 0){
-			StorageAccess.SetHandlingUG(2,"HandlingUG1");
+		if(PlayerPrefs.GetInt(Database.HandlingUG1) == 0){
+			StorageAccess.SetHandlingUG(2,Database.HandlingUG1);
 		}
-		if(PlayerPrefs.GetInt("HandlingUG2") == 0){
-			StorageAccess.SetHandlingUG(2,"HandlingUG2");
+		if(PlayerPrefs.GetInt(Database.HandlingUG2) == 0){
+			StorageAccess.SetHandlingUG(2,Database.HandlingUG2);
 		}
-		if(PlayerPrefs.GetInt("HandlingUG3") == 0){
-			StorageAccess.SetHandlingUG(5,"HandlingUG3");
+		if(PlayerPrefs.GetInt(Database.HandlingUG3) == 0){
+			StorageAccess.SetHandlingUG(5,Database.HandlingUG3);
 		}
-		if(PlayerPrefs.GetInt("HandlingUG4") == 0){
-			StorageAccess.SetHandlingUG(6,"HandlingUG4");
+		if(PlayerPrefs.GetInt(Database.HandlingUG4) == 0){
+			StorageAccess.SetHandlingUG(6,Database.HandlingUG4);
 		}
-		if(PlayerPrefs.GetInt("HandlingUG5") == 0){
-			StorageAccess.SetHandlingUG(8,"HandlingUG5");
+		if(PlayerPrefs.GetInt(Database.HandlingUG5) == 0){
+			StorageAccess.SetHandlingUG(8,Database.HandlingUG5);
 		}
 
 		//Car Strength Stuff
-		if(PlayerPrefs.GetInt("StrengthUG1") == 0){
-			StorageAccess.SetStrengthUG(3,"StrengthUG1");
+		if(PlayerPrefs.GetInt(Database.StrengthUG1) == 0){
+			StorageAccess.SetStrengthUG(3,Database.StrengthUG1);
 		}
-		if(PlayerPrefs.GetInt("StrengthUG2") == 0){
-			StorageAccess.SetStrengthUG(2,"StrengthUG2");
+		if(PlayerPrefs.GetInt(Database.StrengthUG2) == 0){
+			StorageAccess.SetStrengthUG(2,Database.StrengthUG2);
 		}
-		if(PlayerPrefs.GetInt("StrengthUG3") == 0){
-			StorageAccess.SetStrengthUG(5,"StrengthUG3");
+		if(PlayerPrefs.GetInt(Database.StrengthUG3) == 0){
+			StorageAccess.SetStrengthUG(5,Database.StrengthUG3);
 		}
-		if(PlayerPrefs.GetInt("StrengthUG4") == 0){
-			StorageAccess.SetStrengthUG(6,"StrengthUG4");
+		if(PlayerPrefs.GetInt(Database.StrengthUG4) == 0){
+			StorageAccess.SetStrengthUG(6,Database.StrengthUG4);
 		}
-		if(PlayerPrefs.GetInt("StrengthUG5") == 0){
-			StorageAccess.SetStrengthUG(8,"StrengthUG5");
+		if(PlayerPrefs.GetInt(Database.StrengthUG5) == 0){
+			StorageAccess.SetStrengthUG(8,Database.StrengthUG5);
 		}
 
 		// Mode flags are stored as the strings "true"/"false" and checked with HasKey rather than
 		// 0. That way a saved "false" is kept and not overwritten.
-		if(!PlayerPrefs.HasKey("Mode_Beginner")){
+		if(!PlayerPrefs.HasKey(Database.Mode_Beginner)){
 			StorageAccess.SetMode_Beginner("true");
 		}
-		if(!PlayerPrefs.HasKey("Mode_Expert")){
+		if(!PlayerPrefs.HasKey(Database.Mode_Expert)){
 			StorageAccess.SetMode_Expert("false");
 		}
-		if(!PlayerPrefs.HasKey("Mode_GrandMaster")){
+		if(!PlayerPrefs.HasKey(Database.Mode_GrandMaster)){
 			StorageAccess.SetMode_GrandMaster("false");
 		}
-		if(!PlayerPrefs.HasKey("Mode_Champion")){
+		if(!PlayerPrefs.HasKey(Database.Mode_Champion)){
 			StorageAccess.SetMode_Champion("false");
 		}
 
-		if(!PlayerPrefs.HasKey("LastScene")){
+		if(!PlayerPrefs.HasKey(Database.LastSceneName)){
 			StorageAccess.SetLastScene("Nothing");
 		}
 
