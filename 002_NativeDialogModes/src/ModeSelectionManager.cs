@@ -250,7 +250,7 @@ public class ModeSelectionManager : MonoBehaviour {
         {
             Debug.Log("Increase coin");
             Debug.Log("gems_value" + gems_value);
-            StorageAccess.SetGem(StorageAccess.GetGem() + 50);
+            StorageAccess.SetGem(StorageAccess.GetGem() + gems_value);
             StorageAccess.set_playing_game(2);
         }
         if (CarSelectionScreenValue == 0)
